@@ -56,8 +56,8 @@ namespace UMP
             _consentInformation.RequestConsentInfoUpdate(
                 _activity,
                 consentRequestParameter,
-                (IConsentInformationOnConsentInfoUpdateSuccessListener)this,
-                (IConsentInformationOnConsentInfoUpdateFailureListener)this);
+                this,
+                this);
             return _tcs.Task;
         }
 
@@ -72,7 +72,7 @@ namespace UMP
         {
             UserMessagingPlatform.LoadAndShowConsentFormIfRequired(
                 _activity,
-                (IConsentFormOnConsentFormDismissedListener)this);
+                this);
         }
 
         public void OnConsentFormDismissed(FormError formError)
